@@ -1,11 +1,8 @@
 using System;
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Storage;
 
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.GamerServices;
-using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
 
 namespace Physics.Test
@@ -165,9 +162,7 @@ namespace Physics.Test
             {
                 fps = framecount / timeSinceLastUpdate;
                 framecount = 0;
-                // Only the interval is taken off instead of resetting to zero, so leftover time
-                // carries into the next window even though the frame count starts again from 0.
-                timeSinceLastUpdate -= updateInterval;
+                timeSinceLastUpdate = 0;
             }
 
         }

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Storage;
 
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.GamerServices;
-using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
 
 using XnaDevRu.Physics;
@@ -141,7 +138,7 @@ namespace Physics.Test
             
 
              // Global behaviours
-            inputManager1.Update(gametime);
+            base.Update(gametime);
 
             float delta = (float)gametime.ElapsedGameTime.TotalSeconds;
 
@@ -290,6 +287,8 @@ namespace Physics.Test
 
             effect.Techniques[0].Passes[0].End();
             effect.End();
+
+            base.Draw(time);
         }
         void InitializeComponent()
         {
