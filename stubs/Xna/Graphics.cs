@@ -10,14 +10,12 @@ namespace Microsoft.Xna.Framework.Graphics
         public byte R;
         public byte G;
         public byte B;
-        public byte A;
 
         public Color(byte r, byte g, byte b)
         {
             R = r;
             G = g;
             B = b;
-            A = 255;
         }
 
         public static Color Gold { get { return new Color(255, 215, 0); } }
@@ -40,7 +38,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public enum CullMode
     {
-        None,
         CullClockwiseFace
     }
 
