@@ -147,8 +147,7 @@ namespace XnaDevRu.Physics.Ode
         private List<IntPtr> geoms = new List<IntPtr>();
         private List<IntPtr> meshData = new List<IntPtr>();
         private List<GCHandle> meshArrays = new List<GCHandle>();
-        private List<Vector3> forceDirections = new List<Vector3>();
-        private List<float> forceTimes = new List<float>();
+        private List<Force> forces = new List<Force>();
 
         internal OdeSolid(OdeSimulator sim)
         {
@@ -169,8 +168,7 @@ namespace XnaDevRu.Physics.Ode
                     Native.dBodySetKinematic(body);
                     Native.dBodySetLinearVel(body, 0, 0, 0);
                     Native.dBodySetAngularVel(body, 0, 0, 0);
-                    forceDirections.Clear();
-                    forceTimes.Clear();
+                    forces.Clear();
                 }
                 else
                     Native.dBodySetDynamic(body);
@@ -310,22 +308,21 @@ namespace XnaDevRu.Physics.Ode
         {
             if (body == IntPtr.Zero || isStatic)
                 return;
-            forceDirections.Add(force.Direction);
-            forceTimes.Add(force.Duration);
+            Force live = new Force();
+            live.Direction = force.Direction;
+            live.Duration = force.Duration;
+            forces.Add(live);
         }
 
         internal void ApplyForces(float step)
         {
-            for (int i = forceTimes.Count - 1; i >= 0; i--)
+            for (int i = forces.Count - 1; i >= 0; i--)
             {
-                Vector3 d = forceDirections[i];
-                Native.dBodyAddForce(body, d.X, d.Y, d.Z);
-                forceTimes[i] -= step;
-                if (forceTimes[i] < step / 2)
-                {
-                    forceTimes.RemoveAt(i);
-                    forceDirections.RemoveAt(i);
-                }
+                Force force = forces[i];
+                Native.dBodyAddForce(body, force.Direction.X, force.Direction.Y, force.Direction.Z);
+                force.Duration -= step;
+                if (force.Duration < step / 2)
+                    forces.RemoveAt(i);
             }
         }
 
@@ -343,8 +340,7 @@ namespace XnaDevRu.Physics.Ode
                 handle.Free();
             Native.dBodyDestroy(body);
             body = IntPtr.Zero;
-            forceDirections.Clear();
-            forceTimes.Clear();
+            forces.Clear();
         }
     }
 
