@@ -32,10 +32,10 @@ namespace Physics.Test
             Vector3 b = new Vector3(0, 0, 1);
             Vector3 c = new Vector3(1, 0, 0);
             // The three points lie in y = 0, so the collision plane is the XZ plane through the
-            // origin.
-            Plane pl = new Plane(a, b, c);
+            // origin, facing up.
+            Plane pl = new Plane(a, c, b);
             PlaneShapeData p = new PlaneShapeData(pl);
-            p.Offset = new Matrix();
+            p.Offset = Matrix.Identity;
             mSolid.AddShape(p);
         }
 

@@ -44,9 +44,8 @@ namespace Physics.Test
 
         static VertexPositionTexture Create(Vector3 p, float tx, float ty)
         {
-            // Drawn vertices are halved while the physics mesh uses the full points, so the
-            // collision shape is twice the size of what is drawn.
-            Vector3 pos = new Vector3(p.X, p.Y, p.Z) * .5f;
+            // Drawn vertices use the same points as the physics mesh.
+            Vector3 pos = new Vector3(p.X, p.Y, p.Z);
             Vector2 pos2 = new Vector2(tx, ty);
             return new VertexPositionTexture(pos, pos2);
         }

@@ -123,7 +123,7 @@ namespace Physics.Test
         public override void Draw(GraphicsDeviceManager gfx)
         {
             if (Texture == null)
-                gfx.GraphicsDevice.DrawUserPrimitives<VertexPositionTexture>(PrimitiveType.PointList, verts, 0, verts.Length - 1);
+                gfx.GraphicsDevice.DrawUserPrimitives<VertexPositionTexture>(PrimitiveType.PointList, verts, 0, verts.Length);
             else
                 gfx.GraphicsDevice.DrawUserPrimitives<VertexPositionTexture>(PrimitiveType.TriangleList, verts, 0, TrianglesCount);
         }

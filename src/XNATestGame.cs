@@ -159,6 +159,8 @@ namespace Physics.Test
                     // Destroying during the index loop moves later solids down, so the solid after
                     // the destroyed one is skipped for this frame and checked next frame.
                     sim.DestroySolid(s);
+                    if (s == map.sphere.Solid)
+                        map.sphere.AttachToSolid(null);
                     Window.Title = "game OVER";
                     run = false;
                 }
@@ -176,6 +178,9 @@ namespace Physics.Test
             // The sphere is woken and made dynamic on every frame so a sleeping ball still reacts
             // to the impulses below.
             Solid sr = map.sphere.Solid;
+            // A lost ball has no solid left to push or step.
+            if (sr == null)
+                return;
             sr.Static = false;
             sr.Sleeping = false;
 

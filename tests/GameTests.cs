@@ -63,7 +63,7 @@ namespace Physics.Test.Tests
                 game.Run(2);
                 Assert.Equal("game OVER", game.Window.Title);
                 Assert.Equal(153, game.Sim.NumSolids);
-                Assert.True(game.Ball.Solid.Position.Y < -6);
+                Assert.True(game.Ball.Position.Y < -6);
                 game.Run(1);
                 Assert.Equal("game OVER", game.Window.Title);
             }

@@ -251,8 +251,11 @@ namespace XnaDevRu.Physics.Ode
             }
             else if (data is PlaneShapeData)
             {
-                Plane plane = ((PlaneShapeData)data).Plane;
-                geom = Native.dCreatePlane(sim.Space, plane.Normal.X, plane.Normal.Y, plane.Normal.Z, -plane.D);
+                // The plane moved by its offset: the normal turned, and a point of it carried along.
+                PlaneShapeData planeData = (PlaneShapeData)data;
+                Vector3 normal = Vector3.Transform(planeData.Plane.Normal, planeData.Offset) - Vector3.Transform(Vector3.Zero, planeData.Offset);
+                Vector3 point = Vector3.Transform(planeData.Plane.Normal * -planeData.Plane.D, planeData.Offset);
+                geom = Native.dCreatePlane(sim.Space, normal.X, normal.Y, normal.Z, normal.X * point.X + normal.Y * point.Y + normal.Z * point.Z);
             }
             else
             {

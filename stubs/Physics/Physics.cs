@@ -86,6 +86,7 @@ namespace XnaDevRu.Physics
         public PlaneShapeData(Plane plane)
         {
             Plane = plane;
+            Offset = Matrix.Identity;
         }
     }
 
