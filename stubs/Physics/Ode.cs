@@ -255,7 +255,7 @@ namespace XnaDevRu.Physics.Ode
                 PlaneShapeData planeData = (PlaneShapeData)data;
                 Vector3 normal = Vector3.Transform(planeData.Plane.Normal, planeData.Offset) - Vector3.Transform(Vector3.Zero, planeData.Offset);
                 Vector3 point = Vector3.Transform(planeData.Plane.Normal * -planeData.Plane.D, planeData.Offset);
-                geom = Native.dCreatePlane(sim.Space, normal.X, normal.Y, normal.Z, normal.X * point.X + normal.Y * point.Y + normal.Z * point.Z);
+                geom = Native.dCreatePlane(sim.Space, normal.X, normal.Y, normal.Z, Vector3.Dot(normal, point));
             }
             else
             {

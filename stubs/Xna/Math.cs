@@ -72,7 +72,7 @@ namespace Microsoft.Xna.Framework
             return new Vector3(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
         }
 
-        internal static float Dot(Vector3 a, Vector3 b)
+        public static float Dot(Vector3 a, Vector3 b)
         {
             return a.X * b.X + a.Y * b.Y + a.Z * b.Z;
         }
