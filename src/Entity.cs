@@ -27,7 +27,7 @@ namespace Physics.Test
         /// <summary>
         /// Removes the Solid from the simulator; mSolid keeps its reference afterwards.
         /// </summary>
-        public virtual void Destory()
+        public virtual void Destroy()
         {
             sim.DestroySolid(mSolid);
         }

@@ -36,9 +36,9 @@ namespace Physics.Test
             gfx.GraphicsDevice.DrawUserPrimitives<VertexPositionTexture>(PrimitiveType.TriangleList, verts, 0, 6);
         }
 
-        public override void Destory()
+        public override void Destroy()
         {
-            base.Destory();
+            base.Destroy();
             verts = null;
         }
 

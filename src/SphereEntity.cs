@@ -128,9 +128,9 @@ namespace Physics.Test
                 gfx.GraphicsDevice.DrawUserPrimitives<VertexPositionTexture>(PrimitiveType.TriangleList, verts, 0, TrianglesCount);
         }
 
-        public override void Destory()
+        public override void Destroy()
         {
-            base.Destory();
+            base.Destroy();
             verts = null;
         }
     }

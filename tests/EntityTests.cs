@@ -43,7 +43,7 @@ namespace Physics.Test.Tests
             foreach (VertexPositionTexture drawn in (VertexPositionTexture[])Field(pyramid, "verts"))
                 Assert.Contains(drawn.Position, mesh);
 
-            ball.Destory();
+            ball.Destroy();
             Assert.Equal(4, sim.NumSolids);
             sim.Simulate(0.5f);
             ball.Update();
