@@ -51,11 +51,11 @@ namespace Physics.Test
             // along X.
             gridPoints = new VertexPositionColor[(density + 1) * 4];
 
-            float halfDensity = (float)density * 0.5f;
+            float halfDensity = density * 0.5f;
             for (int i = 0; i < density + 1; i++)
             {
                 // Offset of this line from the center; runs from -halfDensity to +halfDensity.
-                float rw = (float)(i) - halfDensity;
+                float rw = i - halfDensity;
                 int arrayIndex = i * 4;
 
                 // H

@@ -134,7 +134,7 @@ namespace Physics.Test
             viewMatrix = Matrix.CreateLookAt(new Vector3(5,6,5) /*eye*/, Vector3.Zero /*target*/, Vector3.Up /*up*/);
             // The aspect ratio is recomputed each frame so resizing the window does not stretch
             // the view.
-            projMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver2, (float)Window.ClientBounds.Width / (float)Window.ClientBounds.Height, 0.1f, 1000.0f);
+            projMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver2, (float)Window.ClientBounds.Width / Window.ClientBounds.Height, 0.1f, 1000.0f);
             
 
              // Global behaviours
@@ -284,7 +284,7 @@ namespace Physics.Test
                 worldViewProjParam.SetValue(odeMat1 * mat);
                 
                 if(entity.Texture != null)
-                    texMapParam.SetValue((Texture)entity.Texture);
+                    texMapParam.SetValue(entity.Texture);
                 effect.CommitChanges();
 
                 entity.Draw(gfx);
