@@ -162,13 +162,12 @@ namespace Physics.Test
         public static bool WasKeyDown(Keys CheckKey)
         {
             // Linear scan; the list holds only the keys held last frame, so it stays short.
-            bool p = false;
             foreach (Keys k in KeysPressedLastFrame)
             {
                 if (CheckKey == k)
                     return true;
             }
-            return p;
+            return false;
         }
         #endregion
 

@@ -45,9 +45,7 @@ namespace Physics.Test
         static VertexPositionTexture Create(Vector3 p, float tx, float ty)
         {
             // Drawn vertices use the same points as the physics mesh.
-            Vector3 pos = new Vector3(p.X, p.Y, p.Z);
-            Vector2 pos2 = new Vector2(tx, ty);
-            return new VertexPositionTexture(pos, pos2);
+            return new VertexPositionTexture(p, new Vector2(tx, ty));
         }
 
         VertexPositionTexture[] CreatePyramid(Vector3 scale)

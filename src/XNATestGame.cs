@@ -90,9 +90,6 @@ namespace Physics.Test
             // with, not the VertexPositionColor of the triangle field.
             vertexDecl = new VertexDeclaration(gfx.GraphicsDevice, VertexPositionTexture.VertexElements);
 
-            Matrix mat = Matrix.CreateRotationZ(MathHelper.ToRadians(-45));
-            mat.Translation = new Vector3(3, 3, .0f); 
-
             // The board needs the simulator and the texture cache, so it is built here rather than
             // in the constructor.
             map = new BoardMap(sim);
@@ -272,15 +269,12 @@ namespace Physics.Test
             if(run)
                 Window.Title = sim.NumSolids.ToString() + " solids in simulation";
 
-            Vector3 pos = Vector3.Zero;
             foreach (Entity entity in entities)
             {
                 Matrix odeMat1 = ConvertOdeMatrix(entity.WorldMatrix);
                 // The converted matrix has a zero in M44, so it is set to 1 here to keep the
                 // transform affine.
                 odeMat1.M44 = 1;
-                if(hasStep)
-                    pos = odeMat1.Translation;
                 worldViewProjParam.SetValue(odeMat1 * mat);
                 
                 if(entity.Texture != null)
