@@ -7,7 +7,7 @@ using Xunit;
 namespace Physics.Test.Tests
 {
     /// <summary>
-    /// The jobs, one test each, through the real game.
+    /// What the game does, one test each, through the real game.
     /// </summary>
     public class GameTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Physics.Test.Tests
 {
     /// <summary>
-    /// The rules that the jobs rest on: input polling and the entities' meshes.
+    /// The rules that the game rests on: input polling and the entities' meshes.
     /// </summary>
     public class RuleTests
     {
