@@ -43,18 +43,17 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
+    /// <summary>
+    /// Takes the values that the game sets; with no HLSL run, nothing reads them.
+    /// </summary>
     public class EffectParameter
     {
-        private object value;
-
         public void SetValue(Matrix value)
         {
-            this.value = value;
         }
 
         public void SetValue(Texture value)
         {
-            this.value = value;
         }
     }
 

@@ -238,7 +238,6 @@ namespace Microsoft.Xna.Framework.Input
     public static class GamePad
     {
         private static GamePadState[] states = new GamePadState[4];
-        private static float[,] vibration = new float[4, 2];
 
         /// <summary>
         /// No pad is plugged in here: a player's pad is not connected unless SetState gave it a state.
@@ -254,12 +253,10 @@ namespace Microsoft.Xna.Framework.Input
         }
 
         /// <summary>
-        /// Keeps the motor speeds; true when the pad is connected.
+        /// No pad has motors here; true when the pad is connected.
         /// </summary>
         public static bool SetVibration(PlayerIndex playerIndex, float leftMotor, float rightMotor)
         {
-            vibration[(int)playerIndex, 0] = leftMotor;
-            vibration[(int)playerIndex, 1] = rightMotor;
             return states[(int)playerIndex].IsConnected;
         }
     }
